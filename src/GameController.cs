@@ -391,8 +391,8 @@ public class GameController : MonoBehaviour
             }
             else if (!mineField[posY - 1, posX - 1].isThereMine && mineField[posY - 1, posX - 1].cellStatus == MineCell.CellStatus.FLAG)
             {
-                // A flag on a safe neighbour sets the -1 marker, which ends the game as a loss
-                // below.
+                // A flag on a safe neighbour sets the -1 marker, which later flagged mines only
+                // lower, and which ends the game as a loss below.
                 minesInArea = -1;
             }
 
@@ -532,7 +532,7 @@ public class GameController : MonoBehaviour
                 mineField[posY, posX - 1].OnButtonTriggerFix(); 
             }
         }
-        else if(minesInArea == -1)
+        else if(minesInArea < 0)
         {
             SoundController.i.PlaySound("result_fail");
 
@@ -659,9 +659,9 @@ public class GameController : MonoBehaviour
 
         // time holds the seconds within the current minute and rolls over into minutes. For
         // example, 3 minutes and 7 seconds shows as " 03:07".
-        if(time > 59)
+        if(time >= 60)
         {
-            time = 0;
+            time -= 60;
             minutes++;
         }
 

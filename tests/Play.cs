@@ -2,10 +2,11 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 /// <summary>
 /// Plays the game as the player program does: MainScene, the stand-in's player loop, and the
-/// player's own commands. PlayerPrefs is kept in a temporary file.
+/// player's own commands. PlayerPrefs is kept in a temporary file; boards are dealt from one seed.
 /// </summary>
 static class Play
 {
@@ -18,6 +19,7 @@ static class Play
     {
         if (wipe) PlayerPrefs.DeleteAll();
         Application.quitRequested = false;
+        Random.InitState(7);
         SceneManager.LoadScene(MainScene.Build);
         PlayerLoop.RunFrame(0.02f);
     }
@@ -37,11 +39,19 @@ static class Play
 
     public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     public static GameController Game => Find<GameController>();
+    public static MenuController Menu => Find<MenuController>();
+    public static Skinnable Images => Find<SkinController>().skinnable;
     public static MineCell[] Cells => Game.mineField.Cast<MineCell>().ToArray();
+    public static MineCell[] Mines => Cells.Where(c => c.isThereMine).ToArray();
+    public static MineCell[] Around(MineCell cell) =>
+        Cells.Where(c => c != cell && System.Math.Abs(c.posY - cell.posY) <= 1 && System.Math.Abs(c.posX - cell.posX) <= 1).ToArray();
+    public static MineCell CoveredSafe => Cells.First(c => c.cellStatus == MineCell.CellStatus.COVER && !c.isThereMine);
+    public static string Tap(MineCell cell) => $"tap {cell.posY} {cell.posX}";
 
     /// <summary>
-    /// The cell's sprite name without its skin folder, as the board shows it.
+    /// The name of the sprite shown, without its skin folder, as the screen shows it.
     /// </summary>
-    public static string Look(MineCell cell) => Path.GetFileName(cell.GetComponent<UnityEngine.UI.Image>().sprite.name);
-    public static string Tap(MineCell cell) => $"tap {cell.posY} {cell.posX}";
+    public static string Look(Component c) => Path.GetFileName(c.GetComponent<Image>().overrideSprite.name);
+    public static string Look(GameObject o) => Look(o.transform);
+    public static float Alpha => Game.hintGameObject.GetComponent<Image>().color.a;
 }

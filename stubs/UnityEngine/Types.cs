@@ -25,7 +25,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random random = new System.Random();
+        static System.Random random = new System.Random();
+        public static void InitState(int seed) => random = new System.Random(seed);
         /// <summary>
         /// The upper bound is excluded.
         /// </summary>
