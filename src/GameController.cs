@@ -95,6 +95,9 @@ public class GameController : MonoBehaviour
 
     public void LoadGame()
     {
+        // The mine total comes from the saved board, not from the density the menu shows now.
+        minesNumber = cellsWithMine.Count;
+
         // Re-applies the equipped skin to cells already uncovered or flagged. Covered cells keep
         // their sprite.
         foreach (var cell in mineField)

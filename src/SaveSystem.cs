@@ -45,6 +45,7 @@ public class SaveSystem : MonoBehaviour
         PlayerPrefs.SetFloat(string.Format("worldSize_{0}_minutes", worldSize), gameController.minutes);
         PlayerPrefs.SetFloat(string.Format("worldSize_{0}_seconds", worldSize), gameController.seconds);
         PlayerPrefs.SetString(string.Format("worldSize_{0}_minesCountText", worldSize), gameController.minesCountText.text);
+        PlayerPrefs.SetInt(string.Format("worldSize_{0}_minesFoundCount", worldSize), gameController.minesFoundCount);
 
         //Nastavenie gameControl bool jadra spec. worldSize
         if (worldSize == 9)
@@ -104,6 +105,7 @@ public class SaveSystem : MonoBehaviour
         gameController.minutes = PlayerPrefs.GetFloat(string.Format("worldSize_{0}_minutes", worldSize));
         gameController.seconds = PlayerPrefs.GetFloat(string.Format("worldSize_{0}_seconds", worldSize));
         gameController.minesCountText.text = PlayerPrefs.GetString(string.Format("worldSize_{0}_minesCountText", worldSize));
+        gameController.minesFoundCount = PlayerPrefs.GetInt(string.Format("worldSize_{0}_minesFoundCount", worldSize));
 
         Debug.Log("Loaded!");
     }

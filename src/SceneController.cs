@@ -154,9 +154,8 @@ public class SceneController : MonoBehaviour
     {
         Debug.Log("Pause");
 
-        // Losing focus saves through the same path as the back button, even when the menu is
-        // already showing.
-        if (focus == false)
+        // Losing focus while the game is shown saves through the same path as the back button.
+        if (focus == false && gameScene.activeInHierarchy)
         {
             OnBackToMenu();
         }

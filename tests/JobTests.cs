@@ -284,6 +284,44 @@ public class JobTests
     }
 
     [Fact]
+    public void AGameResumedAfterARestartIsWonByFlaggingTheOtherMinesAndNotByAFlagTakenOff()
+    {
+        Start();
+        Do("play", "tap 4 4");
+        Do("mode", Tap(Mines[0]), "menu");
+        Start(wipe: false);
+        Do("play", "mode");
+        MineCell safe = CoveredSafe;
+        Do(Tap(safe), Tap(safe));
+        Assert.Equal("7 game_new", Game.minesCountText.text + Look(Game.smileCellGameObject));
+        Do(Mines.Skip(1).Select(Tap).ToArray());
+        Assert.Equal("0 game_win", Game.minesCountText.text + Look(Game.smileCellGameObject));
+    }
+
+    [Fact]
+    public void AResumedGameCountsItsOwnMinesAfterTheDensityChanged()
+    {
+        Start();
+        Do("play", "tap 4 4", "menu", "mines +", "play", "mode");
+        Do(Tap(Mines[0]));
+        Assert.Equal("7 ", Game.minesCountText.text);
+    }
+
+    [Fact]
+    public void FocusLossInTheMenuLeavesTheSavedGamesAsTheyWere()
+    {
+        Start();
+        Do("play", "tap 4 4", "menu", "size +", "away");
+        Assert.Equal((1, 0), (PlayerPrefs.GetInt("9x9gameIsSaved"), PlayerPrefs.GetInt("14x14gameIsSaved")));
+        Start(wipe: false);
+        Do("size -", "away");
+        Assert.True(Menu.savedGameObject.activeSelf);
+        Assert.Equal((1, 0), (PlayerPrefs.GetInt("9x9gameIsSaved"), PlayerPrefs.GetInt("14x14gameIsSaved")));
+        Do("play");
+        Assert.Equal(Status.UNCOVER, Game.mineField[4, 4].cellStatus);
+    }
+
+    [Fact]
     public void RKeyWipesEveryStoredChoiceAndSavedGame()
     {
         Start();
