@@ -670,7 +670,7 @@ public class GameController : MonoBehaviour
 
         seconds = time;
 
-        timerText.text = " " + minutes.ToString("F0").PadLeft(2, '0') + ":" + seconds.ToString("F0").PadLeft(2, '0');
+        timerText.text = " " + minutes.ToString("F0").PadLeft(2, '0') + ":" + ((int)seconds).ToString("F0").PadLeft(2, '0');
     }
 
     private void Update()

@@ -229,7 +229,9 @@ public class JobTests
     {
         Start();
         Do("play", "tap 4 4");
-        for (int i = 0; i < 65; i++) PlayerLoop.RunFrame(1f);
+        PlayerLoop.RunFrame(59.6f - Game.time);
+        Assert.Equal(" 00:59", Game.timerText.text);
+        for (int i = 0; i < 6; i++) PlayerLoop.RunFrame(1f);
         Assert.Equal(" 01:05", Game.timerText.text);
         Do(Tap(Mines[0]));
         PlayerLoop.RunFrame(5f);
