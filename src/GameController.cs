@@ -231,9 +231,9 @@ public class GameController : MonoBehaviour
     public void Hint()
     {
         Debug.Log((!canUseHint).ToString() + " " + (cellsWithMine.Count == 0).ToString());
-        // Refused before the first click has placed any mines, and after one use. canUseHint is
-        // set back to true only in RestartGame.
-        if (!canUseHint || cellsWithMine.Count == 0) return;
+        // Refused before the first click has placed any mines, after one use, and once the game is
+        // over. canUseHint is set back to true only in RestartGame.
+        if (!canUseHint || cellsWithMine.Count == 0 || gameFinish) return;
 
         SoundController.i.PlaySound("UI_click");
 
@@ -252,9 +252,10 @@ public class GameController : MonoBehaviour
             mC.cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bomb;
         }
 
-        // After one second, covered and flagged mines get their normal sprites back. Any other
-        // mine keeps the bomb sprite.
+        // After one second, covered and flagged mines get their normal sprites back, unless the
+        // game ended meanwhile and shows its own mines. Any other mine keeps the bomb sprite.
         yield return new WaitForSeconds(1f);
+        if (gameFinish) yield break;
 
         foreach (var mC in cellsWithMine)
         {
@@ -795,11 +796,11 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// wasChecked makes repeated calls for the same cell a no-op.
+    /// wasChecked makes repeated calls for the same cell a no-op, and a flagged cell keeps its flag.
     /// </summary>
     void UncoverNumber(int posY, int posX)
     {
-        if (mineField[posY, posX].wasChecked)
+        if (mineField[posY, posX].wasChecked || mineField[posY, posX].cellStatus == MineCell.CellStatus.FLAG)
         {
             return;
         }

@@ -105,8 +105,9 @@ public class MineCell : MonoBehaviour
             return;
         }
         Debug.Log("Trigger");
-        // A mine ends the game only in dig mode; in flag mode the tap falls through to flagging.
-        if (isThereMine == true && gameController.placeFlag == false)
+        // A mine ends the game only in dig mode and only while it is not flagged; in flag mode the
+        // tap falls through to flagging.
+        if (isThereMine == true && gameController.placeFlag == false && cellStatus != CellStatus.FLAG)
         {
             Debug.Log("Boom");
             //Zvuk vybuchnutia narazenej mine

@@ -163,7 +163,9 @@ public class JobTests
 
         MineCell wrongFlag = CoveredSafe;
         MineCell[] mines = Mines;
-        Do("mode", Tap(wrongFlag), Tap(mines[0]), "mode", Tap(mines[1]));
+        Do("mode", Tap(wrongFlag), Tap(mines[0]), "mode", Tap(mines[0]));
+        Assert.Equal((Status.FLAG, "game_new"), (mines[0].cellStatus, Look(Game.smileCellGameObject)));
+        Do(Tap(mines[1]));
         Assert.Equal("game_over", Look(Game.smileCellGameObject));
         Assert.Equal("bomb_x", Look(wrongFlag));
         Assert.Equal("bomb_selector", Look(mines[0]));
