@@ -69,7 +69,7 @@ public class CommonScript : MonoBehaviour
         if (musicsAreMuted)
             SoundController.i.MuteAllMusic();
         else
-            SoundController.i.UnuteAllMusic();
+            SoundController.i.UnmuteAllMusic();
 
         if (soundsAreMuted)
             SoundController.i.MuteAllSounds();
@@ -126,7 +126,7 @@ public class CommonScript : MonoBehaviour
         gameIsSaved = PlayerPrefs.GetInt("gameIsSaved") != 0;
     }
 
-    public void SaveEqupiedMineSpawnRate(int number)
+    public void SaveEquipedMineSpawnRate(int number)
     {
         equipedMineSpawnRate = number;
         PlayerPrefs.SetInt("equipedMineSpawnRate", equipedMineSpawnRate);

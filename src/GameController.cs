@@ -111,7 +111,7 @@ public class GameController : MonoBehaviour
                 cell.cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bomb_selector;
             }
 
-            ChangeNumberCollor(cell);
+            ChangeNumberColor(cell);
         }
 
         // Restores the hint button look so it matches whether the hint is still available.
@@ -578,7 +578,7 @@ public class GameController : MonoBehaviour
             if (mineField[posY, posX].minesInArea > 0)
             {
                 mineField[posY, posX].minesInAreaText.text = mineField[posY, posX].minesInArea.ToString();
-                ChangeNumberCollor(mineField[posY, posX]);
+                ChangeNumberColor(mineField[posY, posX]);
 
                 mineField[posY, posX].cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bt_off;
             }
@@ -595,7 +595,7 @@ public class GameController : MonoBehaviour
         }
     }
 
-    void ChangeNumberCollor(MineCell cell)
+    void ChangeNumberColor(MineCell cell)
     {
         // Only these two skins colour each number from 1 to 8. Every other skin draws numbers in
         // white.
@@ -817,7 +817,7 @@ public class GameController : MonoBehaviour
         {
             mineField[posY, posX].cellStatus = MineCell.CellStatus.UNCOVER;
             mineField[posY, posX].minesInAreaText.text = mineField[posY, posX].minesInArea.ToString();
-            ChangeNumberCollor(mineField[posY, posX]);
+            ChangeNumberColor(mineField[posY, posX]);
 
             mineField[posY, posX].cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bt_off;
 
@@ -859,7 +859,7 @@ public class GameController : MonoBehaviour
         {
             mineField[_posY - 1, _posX].cellStatus = MineCell.CellStatus.UNCOVER;
             mineField[_posY - 1, _posX].cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bt_off;
-            ChangeNumberCollor(mineField[_posY - 1, _posX]);
+            ChangeNumberColor(mineField[_posY - 1, _posX]);
 
             mineField[_posY - 1, _posX].minesInAreaText.text = mineField[_posY - 1, _posX].minesInArea.ToString();
         }
@@ -890,7 +890,7 @@ public class GameController : MonoBehaviour
         {
             mineField[_posY, _posX + 1].cellStatus = MineCell.CellStatus.UNCOVER;
             mineField[_posY, _posX + 1].cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bt_off;
-            ChangeNumberCollor(mineField[_posY, _posX + 1]);
+            ChangeNumberColor(mineField[_posY, _posX + 1]);
 
             mineField[_posY, _posX + 1].minesInAreaText.text = mineField[_posY, _posX + 1].minesInArea.ToString();
         }
@@ -923,7 +923,7 @@ public class GameController : MonoBehaviour
         {
             mineField[_posY + 1, _posX].cellStatus = MineCell.CellStatus.UNCOVER;
             mineField[_posY + 1, _posX].cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bt_off;
-            ChangeNumberCollor(mineField[_posY + 1, _posX]);
+            ChangeNumberColor(mineField[_posY + 1, _posX]);
 
             mineField[_posY + 1, _posX].minesInAreaText.text = mineField[_posY + 1, _posX].minesInArea.ToString();
         }
@@ -954,7 +954,7 @@ public class GameController : MonoBehaviour
         {
             mineField[_posY, _posX - 1].cellStatus = MineCell.CellStatus.UNCOVER;
             mineField[_posY, _posX - 1].cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bt_off;
-            ChangeNumberCollor(mineField[_posY, _posX - 1]);
+            ChangeNumberColor(mineField[_posY, _posX - 1]);
 
             mineField[_posY, _posX - 1].minesInAreaText.text = mineField[_posY, _posX - 1].minesInArea.ToString();
         }

@@ -184,7 +184,7 @@ public class MenuController : MonoBehaviour
             minesSpawnRateText.text = "30%";
             currentMinesSpawnRate = MinesSpawnRateConst.HARD;
         }
-        CommonScript.i.SaveEqupiedMineSpawnRate(currentMinesSpawnRatePos);
+        CommonScript.i.SaveEquipedMineSpawnRate(currentMinesSpawnRatePos);
     }
 
     //Metóda ktorá vracia MinesSpawnRate
@@ -287,8 +287,8 @@ public class MenuController : MonoBehaviour
         }
         else
         {
-            SoundController.i.UnuteAllMusic();
+            SoundController.i.UnmuteAllMusic();
         }
-        skinController.ChangeMusicdButtonStatusImage();
+        skinController.ChangeMusicButtonStatusImage();
     }
 }

@@ -76,7 +76,7 @@ public class SkinController : MonoBehaviour
         skinnable.play_button.overrideSprite = currentlyEquipedSkin.play_bt;
         // Mute buttons reuse the status methods so the image matches the current mute flags and
         // the new skin.
-        ChangeMusicdButtonStatusImage();
+        ChangeMusicButtonStatusImage();
         ChangeSoundButtonStatusImage();
 
         skinnable.exit_bg.overrideSprite = currentlyEquipedSkin.dialog_bg;
@@ -112,7 +112,7 @@ public class SkinController : MonoBehaviour
     }
 
     //Metoda na zmeny obrazku tlacitka stavu hudby.
-    public void ChangeMusicdButtonStatusImage()
+    public void ChangeMusicButtonStatusImage()
     {
         if (CommonScript.i.musicsAreMuted)
         {

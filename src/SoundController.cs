@@ -96,7 +96,7 @@ public class SoundController : MonoBehaviour
             m.source.volume = 0.0f;
         }
     }
-    public void UnuteAllMusic()
+    public void UnmuteAllMusic()
     {
         foreach(Music m in musics)
         {
