@@ -545,7 +545,7 @@ public class GameController : MonoBehaviour
         }else Debug.Log("Cant click");
     }
 
-    public void DoSomeGameLogic(int posY, int posX)
+    public void OnCellChanged(int posY, int posX)
     {
         if (placeFlag == true)
         {

@@ -166,7 +166,7 @@ public class MineCell : MonoBehaviour
                     gameController.minesFoundCount++;
                 }
                 cellStatus = CellStatus.FLAG;
-                gameController.DoSomeGameLogic(posY, posX);
+                gameController.OnCellChanged(posY, posX);
             }
             else if (cellStatus == CellStatus.FLAG)
             {
@@ -179,7 +179,7 @@ public class MineCell : MonoBehaviour
                     gameController.minesFoundCount++;
                 }
                 cellStatus = CellStatus.COVER;
-                gameController.DoSomeGameLogic(posY, posX);
+                gameController.OnCellChanged(posY, posX);
             }
             gameController.GetFlaggedCellNumber();
         }
@@ -190,7 +190,7 @@ public class MineCell : MonoBehaviour
                 return;
             }
             cellStatus = CellStatus.UNCOVER;
-            gameController.DoSomeGameLogic(posY, posX);
+            gameController.OnCellChanged(posY, posX);
         }
     }
 }
