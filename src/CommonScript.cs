@@ -8,7 +8,7 @@ public class CommonScript : MonoBehaviour
     public int equipedSkin;
     public bool _9x9gameIsSaved;
     public bool _14x14gameIsSaved;
-    public bool _19x19gameIsSaved;
+    public bool _18x18gameIsSaved; // stored under the key "19x19gameIsSaved"
     public bool gameIsSaved;
     public bool soundsAreMuted;
     public bool musicsAreMuted;
@@ -115,14 +115,14 @@ public class CommonScript : MonoBehaviour
             PlayerPrefs.SetInt("gameIsSaved", gameIsSaved ? 1 : 0);
             PlayerPrefs.SetInt("9x9gameIsSaved", _9x9gameIsSaved ? 1 : 0);
             PlayerPrefs.SetInt("14x14gameIsSaved", _14x14gameIsSaved ? 1 : 0);
-            PlayerPrefs.SetInt("19x19gameIsSaved", _19x19gameIsSaved ? 1 : 0);
+            PlayerPrefs.SetInt("19x19gameIsSaved", _18x18gameIsSaved ? 1 : 0);
     }
 
         public void GetGameSaveStatus()
     {
         _9x9gameIsSaved = PlayerPrefs.GetInt("9x9gameIsSaved") != 0;
         _14x14gameIsSaved = PlayerPrefs.GetInt("14x14gameIsSaved") != 0;
-        _19x19gameIsSaved = PlayerPrefs.GetInt("19x19gameIsSaved") != 0;
+        _18x18gameIsSaved = PlayerPrefs.GetInt("19x19gameIsSaved") != 0;
         gameIsSaved = PlayerPrefs.GetInt("gameIsSaved") != 0;
     }
 

@@ -132,13 +132,12 @@ public class MenuController : MonoBehaviour
         }
         else if (currentWorldSizePos == 2)
         {
-            // Position 2 is the 18x18 board; the flag keeps the name _19x19gameIsSaved and
-            // SaveSystem and SceneController set it for size 18.
-            if (CommonScript.i._19x19gameIsSaved == true)
+            // Position 2 is the 18x18 board.
+            if (CommonScript.i._18x18gameIsSaved == true)
             {
                 savedGameObject.SetActive(true);
             }
-            else if (CommonScript.i._19x19gameIsSaved == false)
+            else if (CommonScript.i._18x18gameIsSaved == false)
             {
                 savedGameObject.SetActive(false);
             }

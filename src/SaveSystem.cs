@@ -58,8 +58,7 @@ public class SaveSystem : MonoBehaviour
         }
         else if (worldSize == 18)
         {
-            // Size 18 sets the flag named _19x19gameIsSaved, which OnPlay checks for size 18.
-            CommonScript.i._19x19gameIsSaved = true;
+            CommonScript.i._18x18gameIsSaved = true;
         }
 
         //Nastavenie gameSaved bool v CommonScripte

@@ -82,7 +82,7 @@ public class SceneController : MonoBehaviour
             saveSystem.LoadGame(14);
             gameController.LoadGame();
         }
-        else if (CommonScript.i._19x19gameIsSaved == true && menuController.GetWorldSize() == 18)
+        else if (CommonScript.i._18x18gameIsSaved == true && menuController.GetWorldSize() == 18)
         {
             saveSystem.LoadGame(18);
             gameController.LoadGame();
@@ -134,7 +134,7 @@ public class SceneController : MonoBehaviour
             }
             else if (menuController.GetWorldSize() == 18)
             {
-                CommonScript.i._19x19gameIsSaved = false;
+                CommonScript.i._18x18gameIsSaved = false;
             }
 
             //Nastavenie gameSaved bool v CommonScripte
