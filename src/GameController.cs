@@ -270,7 +270,7 @@ public class GameController : MonoBehaviour
 
         }
     }
-    public void SpawnMines(int posX, int posY)
+    public void SpawnMines(int posY, int posX)
     {
         Debug.Log("Spawning...");
         // Worked example: a 10x10 field with a spawn rate of 0.15 gives Floor(15.0) = 15 mines.
@@ -288,18 +288,18 @@ public class GameController : MonoBehaviour
         {
             // Both coordinates use fieldHeight, which matches fieldWidth because the field is
             // square.
-            x = UnityEngine.Random.Range(0, fieldHeight);
             y = UnityEngine.Random.Range(0, fieldHeight);
+            x = UnityEngine.Random.Range(0, fieldHeight);
 
-            if (mineField[x, y].isThereMine || (posX == x && posY == y))
+            if (mineField[y, x].isThereMine || (posY == y && posX == x))
             {
                 i--;
-                Debug.Log("Match!!: " + x + "|" + y);
+                Debug.Log("Match!!: " + y + "|" + x);
             }
             else
             {
-                mineField[x, y].isThereMine = true;
-                cellsWithMine.Add(mineField[x, y]);
+                mineField[y, x].isThereMine = true;
+                cellsWithMine.Add(mineField[y, x]);
             }
         }
     }
@@ -361,23 +361,23 @@ public class GameController : MonoBehaviour
         }
     }
 
-    private int CheckMinesInArea(int posX, int posY)
+    private int CheckMinesInArea(int posY, int posX)
     {
         // A mine cell stores 0, so it never shows a number and never counts as an empty cell that
         // spreads.
-        if (mineField[posX, posY].isThereMine) return 0;
+        if (mineField[posY, posX].isThereMine) return 0;
         
         int number = 0;
 
         // Checking Diagonals + Left Corner Check
-        if (posX > 0 && posY > 0 && mineField[posX - 1, posY - 1].isThereMine) number++;
-        if (posY > 0 && mineField[posX, posY - 1].isThereMine) number++;
-        if (posY > 0 && posX < fieldWidth - 1 && mineField[posX + 1, posY - 1].isThereMine) number++;
-        if (posX < fieldWidth - 1 && mineField[posX + 1, posY].isThereMine) number++;
-        if (posY < fieldHeight - 1 && posX < fieldWidth - 1 && mineField[posX + 1, posY + 1].isThereMine) number++;
-        if (posY < fieldHeight - 1 && mineField[posX, posY + 1].isThereMine) number++;
-        if (posY < fieldHeight - 1 && posX > 0 && mineField[posX - 1, posY + 1].isThereMine) number++;
-        if (posX > 0 && mineField[posX - 1, posY].isThereMine) number++;
+        if (posY > 0 && posX > 0 && mineField[posY - 1, posX - 1].isThereMine) number++;
+        if (posX > 0 && mineField[posY, posX - 1].isThereMine) number++;
+        if (posX > 0 && posY < fieldWidth - 1 && mineField[posY + 1, posX - 1].isThereMine) number++;
+        if (posY < fieldWidth - 1 && mineField[posY + 1, posX].isThereMine) number++;
+        if (posX < fieldHeight - 1 && posY < fieldWidth - 1 && mineField[posY + 1, posX + 1].isThereMine) number++;
+        if (posX < fieldHeight - 1 && mineField[posY, posX + 1].isThereMine) number++;
+        if (posX < fieldHeight - 1 && posY > 0 && mineField[posY - 1, posX + 1].isThereMine) number++;
+        if (posY > 0 && mineField[posY - 1, posX].isThereMine) number++;
 
         return number;
     }
