@@ -967,9 +967,9 @@ public class GameController : MonoBehaviour
     public void GetFlaggedCellNumber()
     {
         flagPlacedCount = 0;
-        foreach (var minC in mineField)
+        foreach (var mC in mineField)
         {
-            if (minC.cellStatus == MineCell.CellStatus.FLAG) flagPlacedCount++;
+            if (mC.cellStatus == MineCell.CellStatus.FLAG) flagPlacedCount++;
         }
         Debug.Log((int)minesNumber + " " + flagPlacedCount);
         minesCountText.text = ((int)minesNumber - flagPlacedCount).ToString() + " ";

@@ -56,20 +56,20 @@ public class LocalizationManager
         // cast null and throws here.
         Stream stream = new MemoryStream((Resources.Load("localized_texts/LStrings") as TextAsset).bytes, false);
 
-        XMLLocalizedStringContainer testeXML = serializer.Deserialize(stream) as XMLLocalizedStringContainer;
+        XMLLocalizedStringContainer container = serializer.Deserialize(stream) as XMLLocalizedStringContainer;
         stream.Close();
 
         for (int i = 0; i < languages.Length; i++)
         {
             Dictionary<string, string> current = new Dictionary<string, string>();
             string lang = languages[i];
-            for (int a = 0; a < testeXML.xmlLocalizedStringNodes.Count; a++)
+            for (int a = 0; a < container.xmlLocalizedStringNodes.Count; a++)
             {
                 // Reads the field named after the language code by reflection, so every code in
                 // languages must match a public field of XMLLocalizedStringNode.
-                object campo = testeXML.xmlLocalizedStringNodes[a].GetType().GetField(lang).GetValue(testeXML.xmlLocalizedStringNodes[a]);
+                object text = container.xmlLocalizedStringNodes[a].GetType().GetField(lang).GetValue(container.xmlLocalizedStringNodes[a]);
                 // Add throws on a repeated id, so ids in the XML must be unique.
-                current.Add(testeXML.xmlLocalizedStringNodes[a].id, (string)campo);
+                current.Add(container.xmlLocalizedStringNodes[a].id, (string)text);
             }
             localizedContent.Add(lang, current);
         }
