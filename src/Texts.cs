@@ -90,10 +90,10 @@ public class Texts : MonoBehaviour
                 currentLanguageFlag.sprite = ruFlag;
                 break;
         }
-        instructionsTitle.text = LocalizationManager.i.GetText("INSTRUCTIONS");
-        instructionsText.text = LocalizationManager.i.GetText("INSTRUCTIONS_TEXT");
-        exitTitle.text = LocalizationManager.i.GetText("EXIT");
-        exitText.text = LocalizationManager.i.GetText("EXIT_TEXT");
+        instructionsTitle.text = LocalizationManager.i.GetText(LString.INSTRUCTIONS);
+        instructionsText.text = LocalizationManager.i.GetText(LString.INSTRUCTIONS_TEXT);
+        exitTitle.text = LocalizationManager.i.GetText(LString.EXIT);
+        exitText.text = LocalizationManager.i.GetText(LString.EXIT_TEXT);
         // Stores the index after the texts have been updated, so the next start or ChangeLanguage
         // uses it.
         CommonScript.i.SetCurrentLanguage();
