@@ -555,14 +555,7 @@ public class GameController : MonoBehaviour
             }
             else if (mineField[posY, posX].cellStatus == MineCell.CellStatus.COVER)
             {
-                if (mineField[posY, posX].isThereMine == true)
-                {
-                    mineField[posY, posX].cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bt_on;
-                }
-                else
-                {
-                    mineField[posY, posX].cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bt_on;
-                }
+                mineField[posY, posX].cell.GetComponent<Image>().sprite = skinController.currentlyEquipedSkin.bt_on;
             }
 
             // minesFoundCount starts at the mine count in SpawnMines. This path wins only in flag
@@ -671,7 +664,7 @@ public class GameController : MonoBehaviour
 
         seconds = time;
 
-        timerText.text = " " + minutes.ToString("F0").PadLeft(2, '0') + ":" + ((int)seconds).ToString("F0").PadLeft(2, '0');
+        timerText.text = " " + minutes.ToString("F0").PadLeft(2, '0') + ":" + ((int)seconds).ToString().PadLeft(2, '0');
     }
 
     private void Update()

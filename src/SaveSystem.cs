@@ -33,7 +33,7 @@ public class SaveSystem : MonoBehaviour
                 PlayerPrefs.SetInt(string.Format("worldSize_{0}_minesInArea[{1},{2}]", worldSize, i, j), gameController.mineField[i, j].minesInArea);
                 PlayerPrefs.SetInt(string.Format("worldSize_{0}_posY[{1},{2}]", worldSize, i, j), gameController.mineField[i, j].posY);
                 PlayerPrefs.SetInt(string.Format("worldSize_{0}_posX[{1},{2}]", worldSize, i, j), gameController.mineField[i, j].posX);
-                PlayerPrefs.SetString(string.Format("worldSize_{0}_minesInAreaText[{1},{2}]", worldSize, i, j), gameController.mineField[i, j].minesInAreaText.text.ToString());
+                PlayerPrefs.SetString(string.Format("worldSize_{0}_minesInAreaText[{1},{2}]", worldSize, i, j), gameController.mineField[i, j].minesInAreaText.text);
                 PlayerPrefs.SetInt(string.Format("worldSize_{0}_wasInPool[{1},{2}]", worldSize, i, j), gameController.mineField[i, j].wasInPool == true? 1 : 0);
                 PlayerPrefs.SetInt(string.Format("worldSize_{0}_wasChecked[{1},{2}]", worldSize, i, j), gameController.mineField[i, j].wasChecked == true? 1 : 0);                
             }
